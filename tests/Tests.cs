@@ -14,7 +14,7 @@ public class Tests
   public void ConverterCoversEachPolygonWithItsOwnRanges()
   {
     File.WriteAllText("in.json", "{\"type\":\"GeometryCollection\",\"geometries\":[{\"type\":\"MultiPolygon\",\"coordinates\":"
-      + "[[[[10,10],[20,10],[15,20],[10,10]]],[[[40,-5],[42,-5],[41,-3],[40,-5]]]]}]}");
+      + "[[[[10,10],[20,10],[15,20],[10,10]]]]},{\"type\":\"MultiPolygon\",\"coordinates\":[[[[40,-5],[42,-5],[41,-3],[40,-5]]]]}]}");
     Assembly.Load("SphericalConverter").EntryPoint.Invoke(null, new object[] { new[] { "in.json", "T", "7" } });
     JToken pairs = JArray.Parse(File.ReadAllText("region_T.json"))[0]["pairs"];
     Cartesian.Radec2Xyz(18, 11, out double x, out double y, out double z);
@@ -33,6 +33,7 @@ public class Tests
     graph[0].Links.Add(graph[1]);
     var clusters = new GraphWalker<int>(graph).GetClusters().Select(c => c.Select(n => n.Value).ToArray());
     Assert.Equal(new[] { new[] { 0, 1 }, new[] { 2 } }, clusters.ToList());
+    Assert.Equal(2, new GraphWalker<int>(graph).GetClusters().Count());
   }
 
   [Fact]

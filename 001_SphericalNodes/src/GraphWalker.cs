@@ -37,7 +37,7 @@ namespace Spherical.Nodes
                     break;
                 }
 
-                IEnumerable<Node<T>> c = GetConnected(n);
+                IEnumerable<Node<T>> c = new List<Node<T>>(GetConnected(n));
 
                 yield return c;
             }

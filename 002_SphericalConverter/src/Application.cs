@@ -31,11 +31,11 @@ namespace Spherical.Converter
       data.name = name;
       data.id = outputFile;
 
+      dynamic jsonPairs = new JArray();
       foreach (IGeometryObject unit in featureCollection.Geometries)
       {
         // Every geometry must be a MultiPolygon, or this cast throws InvalidCastException.
         MultiPolygon jsonMultiPolygon = (MultiPolygon)unit;
-        dynamic jsonPairs = new JArray();
         foreach (Polygon jsonPolygon in jsonMultiPolygon.Coordinates)
         {
           // The parser reads a text form: the keywords, then latitude and longitude pairs, e.g.
@@ -68,8 +68,8 @@ namespace Spherical.Converter
 
           jsonPairs.Add(pairArray);
         }
-        data.pairs = jsonPairs;
       }
+      data.pairs = jsonPairs;
 
       dynamic convertedCoordinates = new JArray(data);
       File.WriteAllText("region_" + name + ".json", JsonConvert.SerializeObject(convertedCoordinates));
