@@ -23,16 +23,16 @@ namespace Spherical.Converter
     {
       string sourceData = args[0];
       string name = args[1];
-      string outputFile = args[2];
+      string id = args[2];
 
-      GeoJSON.Net.Geometry.GeometryCollection featureCollection = JsonConvert.DeserializeObject<GeoJSON.Net.Geometry.GeometryCollection>(File.ReadAllText(sourceData));
+      GeoJSON.Net.Geometry.GeometryCollection geometryCollection = JsonConvert.DeserializeObject<GeoJSON.Net.Geometry.GeometryCollection>(File.ReadAllText(sourceData));
 
       dynamic data = new JObject();
       data.name = name;
-      data.id = outputFile;
+      data.id = id;
 
       dynamic jsonPairs = new JArray();
-      foreach (IGeometryObject unit in featureCollection.Geometries)
+      foreach (IGeometryObject unit in geometryCollection.Geometries)
       {
         // Every geometry must be a MultiPolygon, or this cast throws InvalidCastException.
         MultiPolygon jsonMultiPolygon = (MultiPolygon)unit;
