@@ -37,9 +37,7 @@ namespace Spherical.Nodes
                     break;
                 }
 
-                IEnumerable<Node<T>> c = new List<Node<T>>(GetConnected(n));
-
-                yield return c;
+                yield return new List<Node<T>>(GetConnected(n));
             }
         }
 
